@@ -1,7 +1,6 @@
 // Stand-in for NGUI, the UI library: labels, the progress bar, tweens (which keep the way they were
-// last played), HUD text popups (which keep and print what they show) and the language setting.
+// last played), HUD text popups (which print what they show) and the language setting.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class UILabel : MonoBehaviour {
@@ -37,10 +36,7 @@ public class UIFollowTarget : MonoBehaviour {
 }
 
 public class HUDText : MonoBehaviour {
-	public List<string> shown;
-
 	public void Add(object obj, Color c, float stayDuration) {
-		(shown ??= new List<string>()).Add(obj + " " + c);
 		Console.WriteLine("HUDText: " + obj + " " + c);
 	}
 }

@@ -366,7 +366,7 @@ namespace UnityEngine {
 			public double wait;
 		}
 
-		public static float Step = 0.05f;
+		const float Step = 0.05f;
 		public static bool Quit;
 		public static Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
 		public static List<GameObject> Objects = new List<GameObject>();
