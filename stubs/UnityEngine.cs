@@ -321,9 +321,6 @@ namespace UnityEngine {
 	}
 
 	public struct Vector3 {
-		public float x;
-		public float y;
-		public float z;
 	}
 
 	public struct Quaternion {
