@@ -129,6 +129,8 @@ public class GameTests {
 		Assert.Single(pool.Cast<Transform>());
 		Engine.Run(3);
 		Assert.Equal(3, pool.Cast<Transform>().Count());
+		Engine.Run(15.5f);
+		Assert.Equal(20, pool.Cast<Transform>().Count());
 	}
 
 	[Fact]
@@ -207,6 +209,8 @@ public class GameTests {
 	public void PauseStopsTimeAndSlidesTheWindowWithTheSavedBestAndNoRank() {
 		StartGame();
 		Catch("ItemBonus(Clone)");
+		Press("GameGUI", "ButtonPauseforBack");
+		Assert.Equal("Reverse", Tween("LevelPauseWindow").direction);
 		Press("GameGUI", "ButtonPause");
 		Engine.Run(0.05f);
 		Assert.True(App.Instance.Pause);
@@ -239,11 +243,21 @@ public class GameTests {
 		Assert.Equal(0, AdNetwork.Shown);
 		Press("MainMenu", "OnButtonStartGame");
 		Engine.Run(0.2f);
-		for (int i = 0; i < 10; i++) {
-			Press("GameGUI", "ButtonRepeat");
-			Engine.Run(0.2f);
+		foreach (Action leave in new Action[] {
+			() => Press("GameGUI", "ButtonRepeat"),
+			() => Press("GameGUI", "LoadLevelMenu"),
+			() => Engine.Press(KeyCode.Escape) }) {
+			int shown = AdNetwork.Shown;
+			for (int i = 0; i < 10; i++) {
+				leave();
+				Engine.Run(0.2f);
+				if (Application.loadedLevelName == "MainMenu") {
+					Press("MainMenu", "OnButtonStartGame");
+					Engine.Run(0.2f);
+				}
+			}
+			Assert.InRange(AdNetwork.Shown - shown, 2, 8);
 		}
-		Assert.InRange(AdNetwork.Shown, 2, 8);
 	}
 
 	[Fact]
@@ -274,9 +288,10 @@ public class GameTests {
 		Engine.Run(5.2f);
 		Assert.Null(Find("Tutorial0"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Tutorial"));
-		Press("GameGUI", "Tutorial1Close");
-		Press("GameGUI", "Tutorial2Close");
+		Engine.Run(5.2f);
 		Assert.Null(Find("Tutorial1"));
+		Assert.NotNull(Find("Tutorial2"));
+		Engine.Run(5.2f);
 		Assert.Null(Find("Tutorial2"));
 		Assert.Null(Find("StartMessage"));
 		Press("GameGUI", "ButtonRepeat");
@@ -284,6 +299,21 @@ public class GameTests {
 		Assert.Null(Find("Tutorial0"));
 		Press("GameGUI", "StartMessageClose");
 		Assert.Null(Find("StartMessage"));
+	}
+
+	[Fact]
+	public void EachTutorialButtonClosesItsPanelAndOpensTheNext() {
+		StartGame();
+		Engine.Run(1.1f);
+		Press("GameGUI", "Tutorial0Close");
+		Assert.Equal(0, PlayerPrefs.GetInt("Tutorial"));
+		Assert.NotNull(Find("Tutorial1"));
+		Press("GameGUI", "Tutorial1Close");
+		Assert.Null(Find("Tutorial1"));
+		Assert.NotNull(Find("Tutorial2"));
+		Press("GameGUI", "Tutorial2Close");
+		Assert.Null(Find("Tutorial0"));
+		Assert.Null(Find("Tutorial2"));
 	}
 
 	[Fact]
