@@ -167,7 +167,7 @@ public class App : MonoBehaviour {
 			MusicTrack = 1;
 		}
 
-		// GameOver is set first so GameEnd runs once per round; LoadLevel clears it again.
+		// GameOver is set first so GameEnd runs once per round; LoadLevel clears it with Life when a round starts.
 		if (Life == 0 && !GameOver) {
 			GameOver = true;
 			GameEnd ();
@@ -217,12 +217,12 @@ public class App : MonoBehaviour {
 			GamePlayCount ++;
 			PlayerPrefs.SetInt("GamePlayCount", GamePlayCount);
 			Pause = false;
+			GameOver = false;
 		}
 
 		Application.LoadLevel(CurrentScene);	
 		// Resets time in case the previous scene was left while paused.
 		Time.timeScale = 1f;
-		GameOver = false;
 		Debug.Log("App: Loading Level " +  CurrentScene);
 	}	
 	

@@ -13,7 +13,7 @@ public class HUDTextHit5 : MonoBehaviour {
 	/// <summary>
 	/// Popup is parented to the HudText-tagged object and follows this item.
 	/// </summary>
-	void Start () {
+	void OnEnable () {
 		UIParent = GameObject.FindWithTag("HudText");
 		HitAddClone = NGUITools.AddChild(UIParent, HitAdd);
 		UIFollowTarget scrTarget = HitAddClone.GetComponent<UIFollowTarget>();

@@ -147,7 +147,12 @@ public class GameTests {
 		Engine.Touch(Thrown("ItemBonus(Clone)"), Find("Border"));
 		Assert.Equal(1, App.Instance.PlayerScore);
 		Assert.Null(Find("ItemBonus(Clone)"));
-		Thrown("ItemBonus(Clone)").SendMessage("StartHudText");
+		// A reused item builds its 5 and 10 popups again beside its own.
+		for (int i = 0; i < 60 && !bonus.activeSelf; i++) {
+			Engine.Run(0.5f);
+		}
+		Assert.Equal(3, Find("HudText").transform.Cast<Transform>().Count(t => t.GetComponent<UIFollowTarget>().target == bonus.transform));
+		bonus.SendMessage("StartHudText");
 		Assert.Equal(1, Logged("HUDText: 5 white"));
 		Assert.Equal(1, Logged("HUDText: 10 yellow"));
 	}
@@ -190,6 +195,9 @@ public class GameTests {
 		Assert.Equal(1, PlayerPrefs.GetInt("Score"));
 		Assert.Equal(1, AppSocial.Instance.PlayerRankGlobal);
 		Assert.Equal("1", Text("RankCount"));
+		Press("GameGUI", "LoadLevelMenu");
+		Engine.Run(0.1f);
+		Assert.Equal(1, Logged("App: pause"));
 	}
 
 	[Fact]
