@@ -1,5 +1,5 @@
-// Plays the game through the stand-in engine as a player would: one test a job of JOBS.md, then
-// the rules that the jobs rest on. Each test starts from a fresh engine and empty PlayerPrefs.
+// Plays the game through the stand-in engine as a player would: one test for each thing the game
+// offers, then the rules that those rest on. Each test starts from a fresh engine and empty PlayerPrefs.
 using System;
 using System.IO;
 using System.Linq;
